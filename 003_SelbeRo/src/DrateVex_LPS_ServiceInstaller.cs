@@ -1,0 +1,58 @@
+using System.ComponentModel;
+using System.Configuration.Install;
+using System.ServiceProcess;
+
+namespace SelbeRo
+{
+    /// <summary>
+    /// Lets InstallUtil discover this installer through reflection and run it.
+    /// </summary>
+    [RunInstaller(true)]
+    public class DrateVex_LPS_ServiceInstaller : Installer
+    {
+        public DrateVex_LPS_ServiceInstaller()
+        {
+            // Runs the service under a user account, so credentials are asked for or passed in at
+            // install time.
+            var serviceProcessInstaller = new ServiceProcessInstaller
+            {
+                Account = ServiceAccount.User,
+            };
+
+            Installers.Add(serviceInstaller);
+            Installers.Add(serviceProcessInstaller);
+        }
+        
+        /// <summary>
+        /// Field initializers run before the constructor body, so this instance exists when it is
+        /// added to Installers.
+        /// </summary>
+        private readonly ServiceInstaller serviceInstaller = new ServiceInstaller()
+        {
+            StartType = ServiceStartMode.Automatic,
+            ServiceName = "",
+            DisplayName = "",
+            Description = ""
+        };
+
+        #region Misc
+
+        /// <summary>
+        /// Returns an empty string whenever the parameter cannot be read, such as a missing key or
+        /// no Context.
+        /// </summary>
+        public string GetContextParameter(string key)
+        {
+            try
+            {
+                return Context.Parameters[key].ToString();
+            }
+            catch
+            {
+                return "";
+            }
+        }
+
+        #endregion
+    }
+}
