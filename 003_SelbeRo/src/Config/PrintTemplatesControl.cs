@@ -291,6 +291,7 @@ namespace SelbeRo.Config
             this.menuDesignTemplate});
             this.contextMenuStrip1.Name = "contextMenuStrip1";
             this.contextMenuStrip1.Size = new System.Drawing.Size(127, 98);
+            this.contextMenuStrip1.Opening += new System.ComponentModel.CancelEventHandler(this.OnMenuOpening);
             // 
             // menuAddTemplate
             // 

@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Configuration.Install;
 using System.ServiceProcess;
+using DrateVex.LPS;
 
 namespace SelbeRo
 {
@@ -19,6 +20,13 @@ namespace SelbeRo
                 Account = ServiceAccount.User,
             };
 
+            // The account that InstallHelper passes as /user= and /password=.
+            BeforeInstall += (sender, e) =>
+            {
+                serviceProcessInstaller.Username = GetContextParameter("user");
+                serviceProcessInstaller.Password = GetContextParameter("password");
+            };
+
             Installers.Add(serviceInstaller);
             Installers.Add(serviceProcessInstaller);
         }
@@ -30,9 +38,9 @@ namespace SelbeRo
         private readonly ServiceInstaller serviceInstaller = new ServiceInstaller()
         {
             StartType = ServiceStartMode.Automatic,
-            ServiceName = "",
-            DisplayName = "",
-            Description = ""
+            ServiceName = PrintingService.Name,
+            DisplayName = "DrateVex Label Printing Service",
+            Description = "Prints labels for callers of IPrint."
         };
 
         #region Misc
