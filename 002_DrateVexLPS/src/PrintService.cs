@@ -56,7 +56,7 @@ namespace DrateVex.LPS
                 // The designer of PrintTemplatesControl opens this as the template's sample data.
                 Directory.CreateDirectory(AppSettings.SettingsFolder);
                 data.WriteXml(AppSettings.SettingsFolder + pt.Id + ".xml", XmlWriteMode.WriteSchema);
-                return PrintLabelResult.SUCCESS + "Printed " + p.GetCopies() + " of " + pt.Description;
+                return PrintLabelResult.SUCCESS + "Printed " + p.GetCopies() + " copies of " + pt.Description;
             }
             catch (Exception ex)
             {

@@ -15,7 +15,7 @@ namespace SelbeRo
             try
             {
                 string path = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
-                path = path + @"\DrateVex.LPS.Service.exe";
+                path = System.IO.Path.Combine(path, "DrateVex.LPS.Service.exe");
 
                 Process proc = new Process();
                 proc.StartInfo.FileName = path;
@@ -56,7 +56,7 @@ namespace SelbeRo
             try
             {
                 string path = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
-                path = path + @"\DrateVex.LPS.Service.exe";
+                path = System.IO.Path.Combine(path, "DrateVex.LPS.Service.exe");
 
                 Process p = new Process
                 {
