@@ -48,7 +48,8 @@ namespace DrateVex.LPS
                 foreach (var kv in p.KeyValues)
                     report.SetParameterValue(kv.Key, kv.Value);
                 report.PrintSettings.ShowDialog = false;
-                report.PrintSettings.Copies = p.GetCopies();
+                var copies = p.GetCopies();
+                report.PrintSettings.Copies = copies;
                 if (p.Device != "")
                     report.PrintSettings.Printer = p.Device;
                 report.Print();
@@ -56,7 +57,7 @@ namespace DrateVex.LPS
                 // The designer of PrintTemplatesControl opens this as the template's sample data.
                 Directory.CreateDirectory(AppSettings.SettingsFolder);
                 data.WriteXml(AppSettings.SettingsFolder + pt.Id + ".xml", XmlWriteMode.WriteSchema);
-                return PrintLabelResult.SUCCESS + "Printed " + p.GetCopies() + " copies of " + pt.Description;
+                return PrintLabelResult.SUCCESS + "Printed " + copies + " copies of " + pt.Description;
             }
             catch (Exception ex)
             {
