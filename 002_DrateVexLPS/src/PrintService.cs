@@ -39,25 +39,27 @@ namespace DrateVex.LPS
                     return PrintLabelResult.SELECT_TEMPLATE + candidates.ToDictionary(t => t.Id, t => t.Description).DictionaryToString();
 
                 var pt = candidates[0];
-                var data = new DataSet();
-                if (xmlData != null && xmlData.Length > 0)
-                    data.ReadXml(new MemoryStream(xmlData));
-                var report = new Report();
-                report.Load(pt.FileName);
-                report.RegisterData(data, "DRATEVEX");
-                foreach (var kv in p.KeyValues)
-                    report.SetParameterValue(kv.Key, kv.Value);
-                report.PrintSettings.ShowDialog = false;
-                var copies = p.GetCopies();
-                report.PrintSettings.Copies = copies;
-                if (p.Device != "")
-                    report.PrintSettings.Printer = p.Device;
-                report.Print();
+                using (var data = new DataSet())
+                using (var report = new Report())
+                {
+                    if (xmlData != null && xmlData.Length > 0)
+                        data.ReadXml(new MemoryStream(xmlData));
+                    report.Load(pt.FileName);
+                    report.RegisterData(data, "DRATEVEX");
+                    foreach (var kv in p.KeyValues)
+                        report.SetParameterValue(kv.Key, kv.Value);
+                    report.PrintSettings.ShowDialog = false;
+                    var copies = p.GetCopies();
+                    report.PrintSettings.Copies = copies;
+                    if (p.Device != "")
+                        report.PrintSettings.Printer = p.Device;
+                    report.Print();
 
-                // The designer of PrintTemplatesControl opens this as the template's sample data.
-                Directory.CreateDirectory(AppSettings.SettingsFolder);
-                data.WriteXml(AppSettings.SettingsFolder + pt.Id + ".xml", XmlWriteMode.WriteSchema);
-                return PrintLabelResult.SUCCESS + "Printed " + copies + " copies of " + pt.Description;
+                    // The designer of PrintTemplatesControl opens this as the template's sample data.
+                    Directory.CreateDirectory(AppSettings.SettingsFolder);
+                    data.WriteXml(AppSettings.SettingsFolder + pt.Id + ".xml", XmlWriteMode.WriteSchema);
+                    return PrintLabelResult.SUCCESS + "Printed " + copies + " copies of " + pt.Description;
+                }
             }
             catch (Exception ex)
             {

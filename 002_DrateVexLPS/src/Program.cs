@@ -149,15 +149,17 @@ namespace DrateVex.LPS
             Logger.EventLogInfo("Installing service...", 1);
             if (showDialog)
             {
-                var frm = new CredentialsForm();
-                frm.SetUsernamePassword(userName, password);
-                // If the dialog is cancelled, nothing is installed and no error is reported.
-                if (frm.ShowDialog() != DialogResult.OK)
+                using (var frm = new CredentialsForm())
                 {
-                    return;
+                    frm.SetUsernamePassword(userName, password);
+                    // If the dialog is cancelled, nothing is installed and no error is reported.
+                    if (frm.ShowDialog() != DialogResult.OK)
+                    {
+                        return;
+                    }
+                    userName = frm.UserName;
+                    password = frm.Password;
                 }
-                userName = frm.UserName;
-                password = frm.Password;
             }
 
             try
@@ -172,13 +174,13 @@ namespace DrateVex.LPS
                 if (iox.InnerException != null && iox.InnerException is Win32Exception)
                 {
                     var w32 = iox.InnerException as Win32Exception;
-                    // On native error 1073 the existing service is stopped and uninstalled, with
-                    // failures of either ignored, and then installed again with the credentials
-                    // already entered and no dialog.
+                    // On native error 1073 the existing service is stopped, with a failure ignored,
+                    // and uninstalled, and then installed again with the credentials already entered
+                    // and no dialog. A failed uninstall ends the install with its error.
                     if (w32.NativeErrorCode == 1073)
                     {
                         try { StopServices(ServicesToRun); } catch { }
-                        try { UninstallService(ServicesToRun); } catch { }
+                        UninstallService(ServicesToRun);
                         InstallService(ServicesToRun, false, userName, password);
                     }
                     else
@@ -207,11 +209,13 @@ namespace DrateVex.LPS
             Logger.EventLogInfo("Starting service...", 1);
             foreach (var swj in ServicesToRun)
             {
-                var swjc = new ServiceController(swj.ServiceName);
-                swjc.Start();
-                // Each service gets up to 10 seconds to reach Running. A timeout throws and stops
-                // the loop.
-                swjc.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(10));
+                using (var swjc = new ServiceController(swj.ServiceName))
+                {
+                    swjc.Start();
+                    // Each service gets up to 10 seconds to reach Running. A timeout throws and stops
+                    // the loop.
+                    swjc.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(10));
+                }
             }
         }
         private static void UninstallService(ServiceBase[] ServicesToRun)
@@ -226,14 +230,16 @@ namespace DrateVex.LPS
             Logger.EventLogInfo("Stopping service...", 1);
             foreach (var swj in ServicesToRun)
             {
-                var swjc = new ServiceController(swj.ServiceName);
-                // Stop is requested only when the service accepts it, but the wait still runs and
-                // times out after 10 seconds if the service stays up.
-                if (swjc.CanStop)
+                using (var swjc = new ServiceController(swj.ServiceName))
                 {
-                    swjc.Stop();
+                    // Stop is requested only when the service accepts it, but the wait still runs and
+                    // times out after 10 seconds if the service stays up.
+                    if (swjc.CanStop)
+                    {
+                        swjc.Stop();
+                    }
+                    swjc.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(10));
                 }
-                swjc.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(10));
             }
         }
     }

@@ -19,7 +19,7 @@ namespace FastReport
         public int Copies { get; set; } = 1;
     }
 
-    public class Report
+    public class Report : System.ComponentModel.Component
     {
         /// <summary>
         /// Where Print writes its files: the folder "FastReport.Spool" in the system's temp folder.

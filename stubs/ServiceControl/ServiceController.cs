@@ -12,7 +12,7 @@ using System.Threading;
 
 namespace System.ServiceProcess
 {
-    public class ServiceController
+    public class ServiceController : Component
     {
         internal static readonly string Folder =
             Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "ServiceControlStandIn");

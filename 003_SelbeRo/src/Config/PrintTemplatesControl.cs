@@ -135,20 +135,22 @@ namespace SelbeRo.Config
             // closes.
             var task = new Task(() =>
                 {
-                    Report r = new Report();
-                    System.Data.DataSet dataset = new System.Data.DataSet();
-                    // Sample data is looked up as SettingsFolder + Id + ".xml". When that file is
-                    // absent, an empty DataSet is registered instead and the designer still opens.
-                    if (File.Exists(AppSettings.SettingsFolder + pt.Id + ".xml"))
-                        dataset.ReadXml(AppSettings.SettingsFolder + pt.Id + ".xml", System.Data.XmlReadMode.ReadSchema);
-                    r.Load(pt.FileName);
-                    // Registered under the name "DRATEVEX", so data sources in the template refer
-                    // to that name.
-                    r.RegisterData(dataset, "DRATEVEX");
-                    // Set before opening the designer so that a report saved from it keeps its
-                    // printer choice.
-                    r.PrintSettings.SavePrinterWithReport = true;
-                    r.Design(true);
+                    using (Report r = new Report())
+                    using (System.Data.DataSet dataset = new System.Data.DataSet())
+                    {
+                        // Sample data is looked up as SettingsFolder + Id + ".xml". When that file is
+                        // absent, an empty DataSet is registered instead and the designer still opens.
+                        if (File.Exists(AppSettings.SettingsFolder + pt.Id + ".xml"))
+                            dataset.ReadXml(AppSettings.SettingsFolder + pt.Id + ".xml", System.Data.XmlReadMode.ReadSchema);
+                        r.Load(pt.FileName);
+                        // Registered under the name "DRATEVEX", so data sources in the template refer
+                        // to that name.
+                        r.RegisterData(dataset, "DRATEVEX");
+                        // Set before opening the designer so that a report saved from it keeps its
+                        // printer choice.
+                        r.PrintSettings.SavePrinterWithReport = true;
+                        r.Design(true);
+                    }
                 });
             task.RunSynchronously();
         }
