@@ -7,7 +7,9 @@ namespace DrateVex.Interface.LabelPrinting
     public class EnumDescription : Attribute
     {
         public string Description { get; set; }
-        public EnumDescription(string s) {
-            Description = s; }
+        public EnumDescription(string s)
+        {
+            Description = s;
         }
+    }
 }

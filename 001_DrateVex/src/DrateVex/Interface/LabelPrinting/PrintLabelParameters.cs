@@ -30,7 +30,7 @@ namespace DrateVex.Interface.LabelPrinting
         private const string FIELD_TEMPLATEID = "TEMPLATEID";
         private const string FIELD_DEVICE = "DEVICE";
         private const string FIELD_CARTON = "CARTON"; // Optional
-        private const string FIELD_PRINTNJOBID = "PRINTJOBID"; // Optional
+        private const string FIELD_PRINTJOBID = "PRINTJOBID"; // Optional
         private const string FIELD_UNIQUELABELID = "UNIQUELABELID"; // Optional
         private readonly Dictionary<string, string> keyValueBucket;
 
@@ -195,12 +195,12 @@ namespace DrateVex.Interface.LabelPrinting
         {
             get
             {
-                if (!keyValueBucket.ContainsKey(FIELD_PRINTNJOBID))
+                if (!keyValueBucket.ContainsKey(FIELD_PRINTJOBID))
                     return "";
 
-                return keyValueBucket[FIELD_PRINTNJOBID];
+                return keyValueBucket[FIELD_PRINTJOBID];
             }
-            set { keyValueBucket[FIELD_PRINTNJOBID] = value ?? ""; }
+            set { keyValueBucket[FIELD_PRINTJOBID] = value ?? ""; }
         }
 
         public string CartonId
@@ -234,9 +234,8 @@ namespace DrateVex.Interface.LabelPrinting
         public int GetCopies()
         {
             // No more than 100 copies allowed.
-            var copies = Math.Min((int) Math.Max(Copies.ParseNumber(1), 1), 100);
             // The count is clamped to 1..100, so "250" gives 100 and "0" or "-3" gives 1.
-            return copies;
+            return Math.Min(Math.Max(Copies.ParseNumber(1), 1), 100);
         }
 
         /// <summary>

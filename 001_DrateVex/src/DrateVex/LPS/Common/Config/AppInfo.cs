@@ -17,10 +17,10 @@ namespace DrateVex.LPS.Common.Config
         /// </summary>
         public static string Title {
             get {
-                Assembly assEntary = Assembly.GetEntryAssembly();
-                if (assEntary == null)
+                Assembly entryAssembly = Assembly.GetEntryAssembly();
+                if (entryAssembly == null)
                     return "No Title";
-                object[] attributes = assEntary.GetCustomAttributes(typeof(AssemblyTitleAttribute), false);
+                object[] attributes = entryAssembly.GetCustomAttributes(typeof(AssemblyTitleAttribute), false);
                 if (attributes.Length > 0)
                 {
                     AssemblyTitleAttribute titleAttribute = (AssemblyTitleAttribute)attributes[0];
@@ -29,7 +29,7 @@ namespace DrateVex.LPS.Common.Config
                     if (titleAttribute.Title != "")
                         return titleAttribute.Title;
                 }
-                return Path.GetFileNameWithoutExtension(assEntary.CodeBase);
+                return Path.GetFileNameWithoutExtension(entryAssembly.CodeBase);
             }
         }
 
@@ -41,11 +41,11 @@ namespace DrateVex.LPS.Common.Config
 
         public static string Description {
             get {
-                Assembly assEntary = Assembly.GetEntryAssembly();
-                if (assEntary == null)
+                Assembly entryAssembly = Assembly.GetEntryAssembly();
+                if (entryAssembly == null)
                     return "";
                 // Get all Description attributes on this assembly
-                object[] attributes =  assEntary.GetCustomAttributes(typeof(AssemblyDescriptionAttribute), false);
+                object[] attributes =  entryAssembly.GetCustomAttributes(typeof(AssemblyDescriptionAttribute), false);
                 // If there aren't any Description attributes, return an empty string
                 if (attributes.Length == 0)
                     return "";
@@ -56,11 +56,11 @@ namespace DrateVex.LPS.Common.Config
 
         public static string Product {
             get {
-                Assembly assEntary = Assembly.GetEntryAssembly();
-                if (assEntary == null)
+                Assembly entryAssembly = Assembly.GetEntryAssembly();
+                if (entryAssembly == null)
                     return "No product name";
                 // Get all Product attributes on this assembly
-                object[] attributes = assEntary.GetCustomAttributes(typeof(AssemblyProductAttribute), false);
+                object[] attributes = entryAssembly.GetCustomAttributes(typeof(AssemblyProductAttribute), false);
                 // If there aren't any Product attributes, return a default name
                 if (attributes.Length == 0)
                     return "No product name";
@@ -95,8 +95,7 @@ namespace DrateVex.LPS.Common.Config
                     if (filePathOfEXE.StartsWith("file://"))
                         filePathOfEXE = filePathOfEXE.Substring(8);
                     FileInfo exeInfo = new FileInfo(filePathOfEXE);
-                    var datum = exeInfo.LastWriteTime;
-                    return datum.ToString("dd MMM yyyy HH:mm");
+                    return exeInfo.LastWriteTime.ToString("dd MMM yyyy HH:mm");
                 }
                 catch (Exception)
                 {
@@ -109,11 +108,11 @@ namespace DrateVex.LPS.Common.Config
 
         public static string CompanyName {
             get {
-                Assembly assEntary = Assembly.GetEntryAssembly();
-                if (assEntary == null)
+                Assembly entryAssembly = Assembly.GetEntryAssembly();
+                if (entryAssembly == null)
                     return "No Name";
                 // Get all Company attributes on this assembly
-                object[] attributes = assEntary.GetCustomAttributes(typeof(AssemblyCompanyAttribute), false);
+                object[] attributes = entryAssembly.GetCustomAttributes(typeof(AssemblyCompanyAttribute), false);
                 // If there aren't any Company attributes, return a default name
                 if (attributes.Length == 0)
                     return "No Name";
