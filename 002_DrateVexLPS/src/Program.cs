@@ -90,10 +90,9 @@ namespace DrateVex.LPS
                 // Event logging setup failures are logged and do not stop the switches from being
                 // handled.
                 try { Logger.ConfigureEvents(); } catch (Exception ex) { Logger.GetLogger(typeof(Program)).Error("Error creating event object", ex); }
-                var cmds = Environment.GetCommandLineArgs();
                 // Every argument is checked, including the executable path, so several switches
                 // run in order. For example, "stop uninstall" runs both.
-                foreach (var cmd in cmds)
+                foreach (var cmd in Environment.GetCommandLineArgs())
                 {
                     var t = cmd.Trim().ToLower();
                     if (t == "install")
@@ -171,9 +170,8 @@ namespace DrateVex.LPS
             catch (InvalidOperationException iox)
             {
                 Logger.GetLogger(typeof(Program)).Error(iox);
-                if (iox.InnerException != null && iox.InnerException is Win32Exception)
+                if (iox.InnerException is Win32Exception w32)
                 {
-                    var w32 = iox.InnerException as Win32Exception;
                     // On native error 1073 the existing service is stopped, with a failure ignored,
                     // and uninstalled, and then installed again with the credentials already entered
                     // and no dialog. A failed uninstall ends the install with its error.
@@ -207,14 +205,14 @@ namespace DrateVex.LPS
         {
             Console.Write("Starting service...");
             Logger.EventLogInfo("Starting service...", 1);
-            foreach (var swj in ServicesToRun)
+            foreach (var service in ServicesToRun)
             {
-                using (var swjc = new ServiceController(swj.ServiceName))
+                using (var controller = new ServiceController(service.ServiceName))
                 {
-                    swjc.Start();
+                    controller.Start();
                     // Each service gets up to 10 seconds to reach Running. A timeout throws and stops
                     // the loop.
-                    swjc.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(10));
+                    controller.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(10));
                 }
             }
         }
@@ -228,17 +226,17 @@ namespace DrateVex.LPS
         {
             Console.Write("Stopping service...");
             Logger.EventLogInfo("Stopping service...", 1);
-            foreach (var swj in ServicesToRun)
+            foreach (var service in ServicesToRun)
             {
-                using (var swjc = new ServiceController(swj.ServiceName))
+                using (var controller = new ServiceController(service.ServiceName))
                 {
                     // Stop is requested only when the service accepts it, but the wait still runs and
                     // times out after 10 seconds if the service stays up.
-                    if (swjc.CanStop)
+                    if (controller.CanStop)
                     {
-                        swjc.Stop();
+                        controller.Stop();
                     }
-                    swjc.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(10));
+                    controller.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(10));
                 }
             }
         }
