@@ -15,7 +15,7 @@ namespace SelbeRo
         /// <summary>
         /// The thread message that a second copy of SelbeRo posts to this one before it exits.
         /// </summary>
-        private const int WM_SHOW_RUNNING_COPY = 1824;
+        internal const int WM_SHOW_RUNNING_COPY = 1824;
 
         public FormMain()
         {

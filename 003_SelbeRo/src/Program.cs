@@ -28,9 +28,9 @@ namespace SelbeRo
             {
                 foreach (var t in findProcess)
                 {
-                    // Posts message 1824 to the first thread of the running copy. The return means
-                    // only the first match is signalled and this copy exits.
-                    PostThreadMessage(System.Diagnostics.Process.GetProcessById(t.ToInt32(), ".").Threads[0].Id, 1824, 0, 0);
+                    // Posts WM_SHOW_RUNNING_COPY to the first thread of the running copy. The return
+                    // means only the first match is signalled and this copy exits.
+                    PostThreadMessage(System.Diagnostics.Process.GetProcessById(t.ToInt32(), ".").Threads[0].Id, FormMain.WM_SHOW_RUNNING_COPY, 0, 0);
 
                     return;
                 }
@@ -58,8 +58,8 @@ namespace SelbeRo
         {
             string wmiQuery = "SELECT * FROM Win32_Process";
             var searcher = new ManagementObjectSearcher(wmiQuery);
-            var cs = Path.GetFileNameWithoutExtension(Assembly.GetEntryAssembly().Location);
-            var user = new List<IntPtr>();
+            var programName = Path.GetFileNameWithoutExtension(Assembly.GetEntryAssembly().Location);
+            var processIds = new List<IntPtr>();
 
             foreach (ManagementObject obj in searcher.Get())
             {
@@ -67,9 +67,9 @@ namespace SelbeRo
                 {
                     // Compares file names without extension, so a copy started from another folder
                     // also counts as the same program.
-                    var s = Path.GetFileNameWithoutExtension(obj["ExecutablePath"].ToString());
+                    var name = Path.GetFileNameWithoutExtension(obj["ExecutablePath"].ToString());
 
-                    if (cs != s)
+                    if (programName != name)
                         continue;
 
                     var argList = new[] { string.Empty, string.Empty };
@@ -82,11 +82,11 @@ namespace SelbeRo
                     // The WMI Handle property holds the process id as a decimal string.
                     var pid = new IntPtr(int.Parse(obj["Handle"].ToString()));
 
-                    user.Add(pid);
+                    processIds.Add(pid);
                 }
             }
 
-            return user;
+            return processIds;
         }
     }
 }

@@ -41,7 +41,7 @@ namespace SelbeRo
             {
                 // Error 1223 is raised when the user declines the UAC prompt; it is swallowed so a
                 // cancelled elevation shows no message box.
-                if (ex is Win32Exception && (ex as Win32Exception).NativeErrorCode == 1223)
+                if (ex is Win32Exception w32 && w32.NativeErrorCode == 1223)
                 {
                 }
                 else
@@ -75,7 +75,7 @@ namespace SelbeRo
             }
             catch (Exception ex)
             {
-                if (ex is Win32Exception && (ex as Win32Exception).NativeErrorCode == 1223)
+                if (ex is Win32Exception w32 && w32.NativeErrorCode == 1223)
                 {
                 }
                 else

@@ -16,8 +16,8 @@ namespace SelbeRo.Config
     {
         #region Fields (13) 
 
-        private ColumnHeader colFilterOrder;
-        private ColumnHeader colFilterUser;
+        private ColumnHeader colDataQueryTag;
+        private ColumnHeader colGrouping;
         private ColumnHeader colFileName;
         private ColumnHeader colName;
         private ColumnHeader colTemplateName;
@@ -114,7 +114,6 @@ namespace SelbeRo.Config
 
         private void OnDeleteTemplate(PrintTemplate pt)
         {
-            frmAddEditTemplate form = new frmAddEditTemplate();
             if (MessageBox.Show("Delete selected template?", "Delete Template", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
                 ProgramSettings s = new ProgramSettings();
@@ -226,8 +225,8 @@ namespace SelbeRo.Config
             this.listView1 = new System.Windows.Forms.ListView();
             this.colName = new System.Windows.Forms.ColumnHeader();
             this.colTemplateName = new System.Windows.Forms.ColumnHeader();
-            this.colFilterUser = new System.Windows.Forms.ColumnHeader();
-            this.colFilterOrder = new System.Windows.Forms.ColumnHeader();
+            this.colGrouping = new System.Windows.Forms.ColumnHeader();
+            this.colDataQueryTag = new System.Windows.Forms.ColumnHeader();
             this.colFileName = new System.Windows.Forms.ColumnHeader();
             this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.menuAddTemplate = new System.Windows.Forms.ToolStripMenuItem();
@@ -243,8 +242,8 @@ namespace SelbeRo.Config
             this.listView1.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
             this.colName,
             this.colTemplateName,
-            this.colFilterUser,
-            this.colFilterOrder,
+            this.colGrouping,
+            this.colDataQueryTag,
             this.colFileName});
             this.listView1.ContextMenuStrip = this.contextMenuStrip1;
             this.listView1.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -268,15 +267,15 @@ namespace SelbeRo.Config
             this.colTemplateName.Text = "Type";
             this.colTemplateName.Width = 161;
             // 
-            // colFilterUser
+            // colGrouping
             // 
-            this.colFilterUser.Text = "Grouping";
-            this.colFilterUser.Width = 156;
+            this.colGrouping.Text = "Grouping";
+            this.colGrouping.Width = 156;
             // 
-            // colFilterOrder
+            // colDataQueryTag
             // 
-            this.colFilterOrder.Text = "Data Tag Query";
-            this.colFilterOrder.Width = 208;
+            this.colDataQueryTag.Text = "Data Tag Query";
+            this.colDataQueryTag.Width = 208;
             // 
             // colFileName
             // 
